@@ -1,0 +1,71 @@
+using UnityEngine;
+
+public class AxeRotationScript : MonoBehaviour {
+	
+	public Camera CurrentCamera;
+	private Vector3 MousePosition;
+	private SwipeScript Script;
+	private Quaternion CurrentRotation;
+	public GameObject Around;
+	private bool Tap;
+	
+	// Use this for initialization
+	void Start () {
+	
+		Script = GameObject.FindGameObjectWithTag("LowerPanel").GetComponent<SwipeScript>();
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+		
+		if(Input.GetMouseButtonDown(0)) //Если мы кликнули
+		{
+			Vector3 pos = CurrentCamera.ScreenToWorldPoint(Input.mousePosition);
+			Collider2D[] hitColliders = Physics2D.OverlapPointAll(pos);
+			// A drag starts only when the press lands on this object's own collider.
+			foreach(Collider2D col in hitColliders){
+				
+				if(collider2D == col)
+				{	
+					Tap = true;	
+					MousePosition = CurrentCamera.ScreenToWorldPoint(Input.mousePosition);
+				}
+			}
+		}
+		
+		if (Input.GetMouseButton(0) && Tap) {
+			
+			if(Script.CurrentAxe != null)
+			{
+			
+				Vector3 diff = CurrentCamera.ScreenToWorldPoint(Input.mousePosition) - MousePosition;
+				
+				Vector3 tempVector;
+				
+				tempVector.x = Around.transform.position.x;
+				tempVector.y = Around.transform.position.y;
+				tempVector.z = Around.transform.position.z;
+				
+				// Pointer movement since the last frame turns the axe 70 degrees per world unit:
+				// vertical motion pitches it and horizontal motion yaws it around Around.
+				Script.CurrentAxe.transform.RotateAround(tempVector, Vector3.right, diff.y * 70);
+				Script.CurrentAxe.transform.RotateAround(tempVector, Vector3.down, diff.x * 70);
+			
+			}
+			
+			// Updated even with no axe selected, so each delta covers one frame.
+			MousePosition = CurrentCamera.ScreenToWorldPoint(Input.mousePosition);
+			
+		} else
+		{
+			if(Tap)
+			{	
+				Tap = false;	
+			}
+			
+		}
+		
+	}
+}

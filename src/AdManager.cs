@@ -124,7 +124,7 @@ public class AdManager  {
 	/// With prePopup the reward video is offered through OfferV4VC, otherwise shown at once;
 	/// postPopup goes to both calls.
 	/// </summary>
-	public void PlayV4VCAd(string zoneID, bool prePopup, bool postPopup)
+	public void PlayV4VCAd(string zoneID, bool prePopup = false, bool postPopup = false)
 	{
 		if (AdColony.IsV4VCAvailable(zoneID)) {
 			if(prePopup){

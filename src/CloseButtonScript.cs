@@ -24,7 +24,7 @@ public class CloseButtonScript : Button
             if (!SendBackCallback)
                 Callback();
             else
-                GameObject.FindGameObjectWithTag("ButtonHandler").GetComponent<ButtonsHandlerScript>().ButtonHandler(Dialog, ButtonName.Back);
+                GameObject.FindGameObjectWithTag("ButtonsHandler").GetComponent<ButtonsHandlerScript>().ButtonHandler(Dialog, ButtonName.Back);
         }
         else
             KeyPressed = false;

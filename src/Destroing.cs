@@ -147,8 +147,8 @@ public class Destroing : MonoBehaviour
         {
             ScoreForHit = 100;
             GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound(SoundsController.IN_GAME_SOUNDS.LUCKY_SHOT.GetRandom());
-            GameObject score = (GameObject)Instantiate(ScoreMessage);
-            score.GetComponent<TextMesh>().text = ScoreForHit.ToString();
+            GameObject tutorialScore = (GameObject)Instantiate(ScoreMessage);
+            tutorialScore.GetComponent<TextMesh>().text = ScoreForHit.ToString();
             GameController.CurrentSessionScore += ScoreForHit;
             GameController.CurrentSessionMoney += (int)(ScoreForHit * GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().MoneyKoefficient);
             Col = true;

@@ -44,7 +44,7 @@ public class UpPanelScript : MonoBehaviour {
 		levelController = GameObject.FindGameObjectWithTag ( "LevelsController" );
 		MoneyLabel.GetComponent <TextMesh>().text="q"+AntiCheat.GetInt("FullMoney",0).ToString();
 		Scorelabel.GetComponent <TextMesh>().text=AntiCheat.GetInt("FullScore",0).ToString();
-		ProgressBar.GetComponent <ProgressBarScript>().SetValue(levelController.GetComponent<LevelsController>().GetCurrentLevelProgress());
+		ProgressBar.GetComponent <AxeProgressBar>().SetValue(levelController.GetComponent<LevelsController>().GetCurrentLevelProgress());
 		
 		int levThis = levelController.GetComponent<LevelsController>().CurrentLevel;
 		CurrentLevelLabel.GetComponent <TextMesh>().text= levThis.ToString(); 

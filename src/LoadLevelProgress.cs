@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadLevelProgress : MonoBehaviour {
+
+	public void LoadLevel(string scene)
+	{
+		Application.LoadLevel(scene);
+	}
+}

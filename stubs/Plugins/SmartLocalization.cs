@@ -1,0 +1,95 @@
+// Stand-in for the SmartLocalization plugin: LanguageManager reads the game's language files (Languages/Language.<code>.resx).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Linq;
+using UnityEngine;
+
+namespace SmartLocalization
+{
+    public delegate void ChangeLanguageEventHandler(LanguageManager thisLanguageManager);
+
+    public class SmartCultureInfo
+    {
+        public string languageCode;
+    }
+
+    public class LanguageManager
+    {
+        static LanguageManager instance;
+        Dictionary<string, string> texts = new Dictionary<string, string>();
+
+        public event ChangeLanguageEventHandler OnChangeLanguage;
+
+        public static LanguageManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                    instance = new LanguageManager();
+                return instance;
+            }
+        }
+
+        public static bool HasInstance
+        {
+            get { return instance != null; }
+        }
+
+        static string LanguageFile(string code)
+        {
+            return Path.Combine(AppContext.BaseDirectory, "Languages", "Language." + code + ".resx");
+        }
+
+        /// <summary>
+        /// The machine's language (LC_ALL, then LC_MESSAGES, then LANG; first two letters),
+        /// or English when the game has no language file for it. A new object each call.
+        /// </summary>
+        public SmartCultureInfo GetSupportedSystemLanguage()
+        {
+            string locale = null;
+            foreach (string name in new[] { "LC_ALL", "LC_MESSAGES", "LANG" })
+            {
+                locale = Environment.GetEnvironmentVariable(name);
+                if (!string.IsNullOrEmpty(locale))
+                    break;
+            }
+            string code = "en";
+            if (locale != null && locale.Length >= 2)
+            {
+                string system = locale.Substring(0, 2).ToLowerInvariant();
+                if (File.Exists(LanguageFile(system)))
+                    code = system;
+            }
+            return new SmartCultureInfo { languageCode = code };
+        }
+
+        /// <summary>
+        /// Loads the language file for the code and tells every subscriber.
+        /// </summary>
+        public void ChangeLanguage(string languageCode)
+        {
+            string path = LanguageFile(languageCode);
+            if (!File.Exists(path))
+            {
+                Debug.Log("LanguageManager: no language file for " + languageCode);
+                return;
+            }
+            Dictionary<string, string> loaded = new Dictionary<string, string>();
+            foreach (XElement data in XDocument.Load(path).Root.Elements("data"))
+                loaded[(string)data.Attribute("name")] = (string)data.Element("value");
+            texts = loaded;
+            if (OnChangeLanguage != null)
+                OnChangeLanguage(this);
+        }
+
+        public string GetTextValue(string key)
+        {
+            string text;
+            if (key != null && texts.TryGetValue(key, out text))
+                return text;
+            Debug.Log("LanguageManager: missing key " + key);
+            return null;
+        }
+    }
+}

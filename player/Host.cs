@@ -13,12 +13,12 @@ public static class Host
     const float Settle = 0.4f;
     static bool registered;
 
-    /// <summary>A new session: the prefs file (null keeps them in memory) and the scene to start in.</summary>
+    /// <summary>A new session in the scene named; prefs come from the file, or stay as they are in memory.</summary>
     public static void Start(string firstScene = "MainMenu", string prefsFile = null)
     {
         Engine.Reset();
         Engine.Platform = RuntimePlatform.Android;
-        PlayerPrefs.File = prefsFile;
+        if (prefsFile != null) PlayerPrefs.File = prefsFile;
         if (!registered)
         {
             Engine.RegisterScene("MainMenu", MainMenuScene.Build);
@@ -136,6 +136,12 @@ public static class Host
             if (t != null && !string.IsNullOrEmpty(t.text) && (r == null || r.enabled))
                 lines.Add("text " + g.name + ": " + t.text.Replace("\n", " / "));
             if (Tappable(g)) lines.Add("button " + g.name);
+            // What the eye sees in a round: where the light falls and where the blade is.
+            Projector light = g.GetComponent<Projector>();
+            if (light != null) lines.Add(string.Format(CultureInfo.InvariantCulture, "light {0} x={1:0.00} width={2:0.00}", g.name, g.transform.position.x, light.orthographicSize * 0.12f));
+            AxeScript axe = g.GetComponent<AxeScript>();
+            if (axe != null && axe.enabled && axe.ParentForMoving != null)
+                lines.Add(string.Format(CultureInfo.InvariantCulture, "axe {0} x={1:0.00}", g.name, axe.ParentForMoving.transform.position.x));
         }
         foreach (string f in Engine.GuiFields) lines.Add("field: " + f);
         return lines;

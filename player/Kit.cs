@@ -40,7 +40,8 @@ public static class Kit
     public static GameObject Text(string name, GameObject parent, float x, float y, string text = "", bool active = true)
     {
         GameObject g = Obj(name, parent, x, y, active);
-        g.AddComponent<MeshRenderer>();
+        // A text is drawn with its font's material.
+        g.AddComponent<MeshRenderer>().sharedMaterial = Material("Font Material");
         g.AddComponent<TextMesh>().text = text;
         return g;
     }

@@ -253,6 +253,7 @@ public static class Shared
         u.ExperienceLabel = Kit.Text("LevelScore", g, 0, -0.7f);
         GameObject bar = Kit.Obj("LevelProgress", g, 0, -0.4f);
         AxeProgressBar b = bar.AddComponent<AxeProgressBar>();
+        u.ProgressBar = bar;
         b.Indicators = new GameObject[10];
         for (int i = 0; i < 10; i++) b.Indicators[i] = Kit.Sprite("LevelProgress" + i, bar, -1.35f + i * 0.3f, 0, 0.28f, 0.2f);
         Kit.Button("MoneyPlus", g, 2.6f, 0.3f, DialogType.Menu, ButtonName.MoneyPlus, null, 0.8f, 0.8f);

@@ -80,9 +80,11 @@ public class StickScript : MonoBehaviour {
 		else
 		{
 			Held = false;
+			// The blow lands where the axe was let go; AxeScript.StartWood brings it back.
 			if (HitOnRelease)
 				AxeScript.Hit();
-			RestoreDefault();
+			else
+				RestoreDefault();
 		}
 	}
 

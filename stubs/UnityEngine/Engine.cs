@@ -74,6 +74,8 @@ namespace UnityEngine
         /// <summary>Host-facing: a new session (tests): everything destroyed, statics of the engine cleared.</summary>
         public static void Reset()
         {
+            foreach (GameObject g in objects.ToArray())
+                if (!g.destroyed && g.transform.parentT == null) DestroyNow(g);
             foreach (GameObject g in objects) MarkDestroyed(g);
             objects = new List<GameObject>();
             destroyQueue.Clear();
@@ -260,7 +262,8 @@ namespace UnityEngine
             foreach (var entry in coroutines.ToArray())
             {
                 if (entry.owner == null) { coroutines.Remove(entry); continue; }
-                if (entry.routine.Current is WWW w && !w.isDone) continue;
+                // Frames have no wall clock: a request is answered by the frame after it is made.
+                if (entry.routine.Current is WWW w) w.Wait();
                 bool more = false;
                 Guard(() => more = entry.routine.MoveNext());
                 if (!more) coroutines.Remove(entry);

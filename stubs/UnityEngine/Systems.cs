@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -133,15 +134,21 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A real HTTP GET; HttpClient goes through the proxy named by http_proxy when it is set.</summary>
+    /// <summary>
+    /// A real HTTP GET; HttpClient goes through the proxy named by http_proxy when it is set. Requests go out one after
+    /// another in the order they are made.
+    /// </summary>
     public class WWW
     {
+        static Task last = Task.CompletedTask;
+        static readonly object order = new object();
+        readonly Task request;
         volatile bool done;
         string body, failure;
 
         public WWW(string url)
         {
-            System.Threading.Tasks.Task.Run(async () =>
+            lock (order) request = last = last.ContinueWith(async _ =>
             {
                 try
                 {
@@ -159,9 +166,10 @@ namespace UnityEngine
                     failure = e.GetBaseException().Message;
                 }
                 done = true;
-            });
+            }).Unwrap();
         }
 
+        internal void Wait() => request.Wait();
         public bool isDone => done;
         public string text => done ? body : "";
         public string error => done ? failure : null;

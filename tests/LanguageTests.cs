@@ -76,8 +76,7 @@ public class LanguageTests : GameTest
                     foreach (GameObject g in Engine.SceneObjects) CollectKeys(g, keys, seen);
                 }
             });
-        // The price buttons read the empty key on purpose: their text is the price alone.
-        Assert.DoesNotContain(Log, l => l.Contains("missing key") && !l.EndsWith("missing key "));
+        Assert.DoesNotContain(Log, l => l.Contains("missing key"));
         foreach (string code in new[] { "en", "ru" })
         {
             var have = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Languages", "Language." + code + ".resx"))

@@ -49,6 +49,12 @@ public class LevelTests : GameTest
         Assert.True(Logged("Sound: level_up"));
         Assert.Equal(2, AntiCheat.GetInt("CurrentLevel", 0));
 
+        // The lock of the axe that level 2 unlocks is open in the shop.
+        Host.Tap("AxeShop");
+        Host.Tap("AxeButtonBroadaxe");
+        Assert.True(Shown("Buy"));
+        Assert.False(Shown("Locked"));
+
         Start("MainMenu");
         Assert.False(Shown("LevelUp"));
     }

@@ -88,7 +88,9 @@ namespace SmartLocalization
             string text;
             if (key != null && texts.TryGetValue(key, out text))
                 return text;
-            Debug.Log("LanguageManager: missing key " + key);
+            // Buttons that show only their appended text (a price) ask with an empty key.
+            if (!string.IsNullOrEmpty(key))
+                Debug.Log("LanguageManager: missing key " + key);
             return null;
         }
     }

@@ -91,6 +91,7 @@ public class SwipeScript : MonoBehaviour {
 		CurrentAxe=(GameObject)Instantiate(Provider.Axes[CurrentItemIndex].GetComponent<MainAxeScript>().Model);
 		CurrentAxe.GetComponent<Animator>().enabled=false;
 		CurrentAxe.GetComponent<AxeScript>().enabled=false;
+		CurrentAxe.GetComponent<Destroing>().enabled=false;
 		CurrentAxe.transform.localPosition=AxeContainer.transform.position;
 		CurrentAxe.transform.localRotation=AxeContainer.transform.rotation;
 		CurrentAxe.transform.localScale=AxeContainer.transform.localScale;

@@ -73,4 +73,14 @@ public class AxeShopTests : GameTest
         Assert.True(PreviewAxe.transform.rotation.w < 0.99f);
         Assert.Equal("Hatchet", Text("AxeTitle"));
     }
+
+    [Fact]
+    public void ThePreviewAxeStaysStillAfterATutorialRound()
+    {
+        // The tutorial flag is still set when the tutorial's game over leads to the menu and on to the shop.
+        Start("AxeShop");
+        GameController.InTutorial = true;
+        Host.Wait(0.5f);
+        Assert.Empty(Engine.Errors);
+    }
 }

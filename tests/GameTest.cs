@@ -22,7 +22,7 @@ public abstract class GameTest : IDisposable
         ButtonsHandlerScript.ToGame = ButtonsHandlerScript.ToMenu = ButtonsHandlerScript.LeaderBoard = false;
         ButtonsHandlerScript.NeedMobileCore = false;
         AxeProvider.NewAxe = false;
-        GameController.Started = GameController.GoldMode = false;
+        GameController.Started = GameController.GoldMode = GameController.InTutorial = false;
         GameController.BonusCounter = 0;
         AxeScript.Lock = false;
         AxeScript.Timer = 0;

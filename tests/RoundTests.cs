@@ -55,6 +55,45 @@ public class RoundTests : GameTest
         Assert.Equal(50 + money, AntiCheat.GetInt("FullMoney", 0));
     }
 
+    [Fact]
+    public void PauseHoldsTheRoundUntilPlayAndItsButtonsLeadOn()
+    {
+        StartRound();
+        Host.Tap("Pause");
+        float timer = GameController.GameTimer;
+        Host.Wait(2);
+        Assert.Equal(timer, GameController.GameTimer);
+        Assert.False(Shown("TimeLabel"));
+        Host.Tap("PausePlay");
+        Assert.True(Shown("TimeLabel"));
+        Assert.True(GameController.GameTimer < timer);
+
+        Host.Tap("Pause");
+        Host.Tap("PauseReplay");
+        Assert.True(Shown("Countdown3"));
+        Host.Wait(3.2f);
+        Host.Tap("Pause");
+        Host.Tap("PauseMenu");
+        Assert.Equal("MainMenu", Engine.LoadedLevelName);
+
+        StartRound();
+        Host.Tap("Pause");
+        Host.Tap("PauseTutorial");
+        Host.Wait(3.2f);
+        Assert.True(GameController.InTutorial);
+        Assert.True(Shown("TutorialText"));
+    }
+
+    [Fact]
+    public void GameOverShareGoesToTheLeaderBoard()
+    {
+        StartRound();
+        GameController.GameTimer = 0.01f;
+        Host.Wait(1);
+        Host.Tap("GameOverShare");
+        Assert.Equal("LeaderBoard", Engine.LoadedLevelName);
+    }
+
     [Theory]
     [InlineData(500, 0)]
     [InlineData(501, 1)]

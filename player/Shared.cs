@@ -260,6 +260,23 @@ public static class Shared
         return g;
     }
 
+    /// <summary>
+    /// What both shops hold: the basics, both providers (the character looks both up), the up panel with the levels,
+    /// and the panels the coins dialog covers (the handler's MenuPanels) with Back to the menu.
+    /// </summary>
+    public static GameObject ShopPanels(out ButtonsHandlerScript handler)
+    {
+        handler = Basics();
+        AxeProvider();
+        ClothProvider();
+        UpPanel(null);
+        Levels();
+        GameObject panels = Kit.Obj("ShopPanels");
+        handler.MenuPanels = panels;
+        Kit.Button<CloseButtonScript>("Back", panels, -2.7f, 4.3f, DialogType.Shop, ButtonName.Back, "Back", 1.6f);
+        return panels;
+    }
+
     /// <summary>The coins dialog (hidden): the four ways with their rewards, and Back.</summary>
     public static GameObject NeedMoney()
     {

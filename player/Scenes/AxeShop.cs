@@ -8,17 +8,8 @@ public static class AxeShopScene
 {
     public static void Build()
     {
-        ButtonsHandlerScript handler = Shared.Basics();
+        GameObject panels = Shared.ShopPanels(out ButtonsHandlerScript handler);
         Camera camera = Camera.main;
-        Shared.AxeProvider();
-        Shared.ClothProvider();
-        Shared.UpPanel(null);
-        Shared.Levels();
-
-        // Everything the coins dialog covers.
-        GameObject panels = Kit.Obj("ShopPanels");
-        handler.MenuPanels = panels;
-        Kit.Button<CloseButtonScript>("Back", panels, -2.7f, 4.3f, DialogType.Shop, ButtonName.Back, "Back", 1.6f);
 
         // Made before the strip: the bars clear themselves in Start, before the strip's Start fills them.
         GameObject right = Kit.Obj("AxeShopPanel", panels, 1.9f, 0);

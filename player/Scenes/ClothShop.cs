@@ -8,17 +8,10 @@ public static class ClothShopScene
 {
     public static void Build()
     {
-        ButtonsHandlerScript handler = Shared.Basics();
+        GameObject panels = Shared.ShopPanels(out ButtonsHandlerScript handler);
         Camera camera = Camera.main;
-        Shared.ClothProvider();
-        Shared.AxeProvider();
-        Shared.UpPanel(null);
-        Shared.Levels();
 
-        // Everything the coins dialog covers, the character too: the handler's Start would hide a Character it holds.
-        GameObject panels = Kit.Obj("ShopPanels");
-        handler.MenuPanels = panels;
-        Kit.Button<CloseButtonScript>("Back", panels, -2.7f, 4.3f, DialogType.Shop, ButtonName.Back, "Back", 1.6f);
+        // The character is one of the panels the coins dialog covers: the handler's Start would hide a Character it holds.
         GameObject character = Shared.Character(camera, -1.9f, 0.3f);
         character.transform.parent = panels.transform;
 

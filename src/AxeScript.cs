@@ -148,11 +148,10 @@ public class AxeScript : MonoBehaviour {
 		
 		float newRadius = dist.sqrMagnitude;
 		
-		// Scales by a ratio of squared lengths: with 4 and 16, an offset of length 4 becomes
-		// length 1.
+		// Radius and newRadius are squared lengths: an offset past the reach is cut back to it.
 		if(Radius < newRadius)
 		{
-			dist = dist*Radius/newRadius;
+			dist = dist*Mathf.Sqrt(Radius/newRadius);
 		}
 		
 		ParentForMoving.transform.position = dist+DefaultPosition;

@@ -49,23 +49,22 @@ public void  ChangeStrings( LanguageManager thislanguagemanager ){
     void Update()
     {
         timer += Time.deltaTime;
-        // Counting runs in 0.05 s steps. Timer runs from 0 to MaxTimer inclusive, so there are 21
-        // steps, one more than the 20 the deltas split by.
+        // Counting runs in 0.05 s steps, MaxTimer of them.
         if (timer >= 0.05f)
         {
             timer = 0;
-            if (Timer <= MaxTimer)
+            if (Timer < MaxTimer)
             {
                 Timer++;
                 Money += DeltaMoney;
                 Score += DeltaScore;
                 if (MoneyLabel!=null)
                 {
-                    MoneyLabel.GetComponent<TextMesh>().text ="q "+((int)Money).ToString();
+                    MoneyLabel.GetComponent<TextMesh>().text ="q "+Mathf.RoundToInt(Money).ToString();
                 }
                 if (ScoreLabel!=null)
                 {
-                    ScoreLabel.GetComponent<TextMesh>().text = "q " + ((int)Score).ToString();
+                    ScoreLabel.GetComponent<TextMesh>().text = "q " + Mathf.RoundToInt(Score).ToString();
                     Vector3 v = ShareButton.transform.position;
                     // Keeps the share button beside the score text as its width grows.
                     v.x = ScoreLabel.GetComponent<TextMesh>().renderer.bounds.extents.x+ShareButton.renderer.bounds.extents.x*1.5f;

@@ -53,6 +53,8 @@ public class RoundTests : GameTest
         Assert.Single(Log, l => l == "Sound: stopwatch");
         Assert.Equal(1000 + score, AntiCheat.GetInt("FullScore", 0));
         Assert.Equal(50 + money, AntiCheat.GetInt("FullMoney", 0));
+        Assert.Equal("q " + score, Text("GameOverScore"));
+        Assert.Equal("q " + money, Text("GameOverCoins"));
     }
 
     [Fact]
@@ -125,6 +127,16 @@ public class RoundTests : GameTest
         Hit(dx);
         Assert.Equal(expected, GameController.CurrentSessionScore);
         Assert.Equal(expected.ToString() + (expected >= 80 ? "\n+2sec" : ""), Text("ScoreMessage"));
+    }
+
+    // Up and right to the full: the offset (2.5, 2.5) is cut back to the reach (2.5), to x 1.77.
+    [Fact]
+    public void AStickPastTheRimKeepsTheAxeAtTheReach()
+    {
+        StartRound();
+        Aim(1.68f);
+        Assert.True(Host.Drag("Stick", 2.5f, 2.5f, 0.8f));
+        Assert.Equal(100, GameController.CurrentSessionScore);
     }
 
     [Fact]

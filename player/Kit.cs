@@ -80,13 +80,13 @@ public static class Kit
 
     public static Material Material(string name) => new Material(name);
 
-    public static Mesh Mesh(int vertexCount) => new Mesh { vertexCount = vertexCount };
+    public static Mesh Mesh() => new Mesh();
 
     /// <summary>A model part: mesh, renderer with its material.</summary>
     public static GameObject Model(string name, GameObject parent, Material material, float x = 0, float y = 0, bool active = true)
     {
         GameObject g = Obj(name, parent, x, y, active);
-        g.AddComponent<MeshFilter>().sharedMesh = Mesh(24);
+        g.AddComponent<MeshFilter>().sharedMesh = Mesh();
         g.AddComponent<MeshRenderer>().sharedMaterial = material;
         return g;
     }

@@ -56,7 +56,7 @@ public class CoinsTests : GameTest
         Host.Tap("BtnVideo");
         Assert.True(Logged("Twitter: posted \"I'm splitting logs"));
         Assert.True(Logged("AdColony: reward video"));
-        int expected = 5 + 2 * 20 + AdColony.RewardAmount;
+        int expected = 5 + 2 * 20 + 10;
         Assert.Equal(expected, Coins);
 
         Host.Key("Escape");

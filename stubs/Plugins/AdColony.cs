@@ -1,5 +1,4 @@
 // Stand-in for the AdColony plugin: configured zones always have a video; showing one prints it and reports back.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,8 +10,8 @@ public static class AdColony
     public static VideoFinishedDelegate OnVideoFinished;
     public static V4VCResultDelegate OnV4VCResult;
 
-    /// <summary>The reward a shown reward video gives (ADCOLONY_REWARD, else 10).</summary>
-    public static int RewardAmount = int.TryParse(Environment.GetEnvironmentVariable("ADCOLONY_REWARD"), out int amount) ? amount : 10;
+    /// <summary>The reward a shown reward video gives.</summary>
+    const int RewardAmount = 10;
 
     const string RewardName = "coins";
     static readonly List<string> zones = new List<string>();

@@ -69,14 +69,8 @@ namespace SmartLocalization
         /// </summary>
         public void ChangeLanguage(string languageCode)
         {
-            string path = LanguageFile(languageCode);
-            if (!File.Exists(path))
-            {
-                Debug.Log("LanguageManager: no language file for " + languageCode);
-                return;
-            }
             Dictionary<string, string> loaded = new Dictionary<string, string>();
-            foreach (XElement data in XDocument.Load(path).Root.Elements("data"))
+            foreach (XElement data in XDocument.Load(LanguageFile(languageCode)).Root.Elements("data"))
                 loaded[(string)data.Attribute("name")] = (string)data.Element("value");
             texts = loaded;
             if (OnChangeLanguage != null)

@@ -78,7 +78,6 @@ namespace UnityEngine
         public string text = "";
         public float characterSize = 1f;
         public int fontSize = 10;
-        public Color color = Color.white;
     }
 
     public class Camera : Behaviour
@@ -145,20 +144,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public Vector3 velocity;
-        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
+        public void AddForce(Vector3 force) { }
         public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force);
     }
 
     public class Mesh : Object
     {
-        public int vertexCount;
-        public void CombineMeshes(CombineInstance[] combine)
-        {
-            vertexCount = 0;
-            foreach (CombineInstance c in combine)
-                if (c.mesh != null) vertexCount += c.mesh.vertexCount;
-        }
+        public void CombineMeshes(CombineInstance[] combine) { }
     }
 
     public struct CombineInstance
@@ -252,19 +244,17 @@ namespace UnityEngine
 
     public class Animator : ClipPlayer
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         /// <summary>Host-facing: the clip played whenever the animator is enabled.</summary>
         public string defaultClip;
         public float playbackTime { get => current == null ? 0 : Math.Max(time, 0); set { if (current != null) time = value; } }
         public void Play(string stateName) { AnimationClip c = Find(stateName); if (c == null) current = null; else Start(c); }
         public void StopPlayback() { }
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
+        public void SetBool(string name, bool value) { }
         internal override void OnEnableInternal() { if (defaultClip != null) Play(defaultClip); }
         internal override void OnDisableInternal() { current = null; }
     }
 
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 5 }
+    public enum QueueMode { CompleteOthers = 0 }
 
     public class Animation : ClipPlayer
     {
@@ -284,7 +274,7 @@ namespace UnityEngine
         {
             AnimationClip c = Find(name);
             if (c == null) return;
-            if (current == null || mode == QueueMode.PlayNow) Start(c);
+            if (current == null) Start(c);
             else queue.Add(c);
         }
         public void Stop() { current = null; queue.Clear(); }
@@ -307,7 +297,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         bool playing;
         public bool isPlaying => playing && loop;
         public void Play()

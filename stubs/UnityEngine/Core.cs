@@ -26,23 +26,11 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object o) => Engine.QueueDestroy(o);
-        public static void Destroy(Object o, float t) => Engine.QueueDestroy(o);
         public static void DestroyObject(Object o) => Engine.QueueDestroy(o);
 
-        public static Object Instantiate(Object original)
-        {
-            if (original is GameObject go) return Engine.Clone(go, null, null);
-            if (original is Component c) return Engine.CloneComponent(c);
-            return original.ShallowCopy();
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            if (original is GameObject go) return Engine.Clone(go, position, rotation);
-            Component c = Engine.CloneComponent((Component)original);
-            c.transform.position = position;
-            c.transform.rotation = rotation;
-            return c;
-        }
+        public static Object Instantiate(Object original) => Engine.Clone((GameObject)original, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
+            Engine.Clone((GameObject)original, position, rotation);
     }
 
     public sealed class GameObject : Object
@@ -92,12 +80,6 @@ namespace UnityEngine
                 if (c is T t && !c.destroyed) return t;
             return null;
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
         public T[] GetComponents<T>() where T : class
         {
             var list = new List<T>();
@@ -139,14 +121,10 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
         public Renderer renderer => go.renderer;
         public Collider2D collider2D => go.collider2D;
-        public Animation animation => go.animation;
         public T GetComponent<T>() where T : class => go.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() where T : class => go.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 
         /// <summary>Engine hooks: runtime state a copy must not share, and enabling/disabling.</summary>
         internal virtual void OnCloned() { }
@@ -239,7 +217,6 @@ namespace UnityEngine
         }
 
         public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

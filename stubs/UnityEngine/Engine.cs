@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) => scenes.Add((name, build));
         public static string SceneName(int index) => scenes[index].name;
-        public static IEnumerable<string> SceneNames => scenes.Select(s => s.name);
 
         /// <summary>Objects of the loaded scene (no prefabs, nothing destroyed), in creation order.</summary>
         public static IEnumerable<GameObject> SceneObjects
@@ -284,12 +283,6 @@ namespace UnityEngine
             foreach (GameObject g in made) objects.Add(g);
             if (!loading && root.activeInHierarchy) Wake(root, true);
             return root;
-        }
-
-        internal static Component CloneComponent(Component c)
-        {
-            GameObject copy = Clone(c.go, null, null);
-            return copy.components[c.go.components.IndexOf(c)];
         }
 
         static GameObject CopyHierarchy(GameObject source, Transform parent, Dictionary<Object, Object> map, List<GameObject> made)

@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime;
-        public static float fixedDeltaTime => 0.02f;
         public static float time => Engine.ElapsedTime;
     }
 
@@ -19,15 +18,13 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319
+        Escape = 27
     }
 
     public static class Input
@@ -35,11 +32,8 @@ namespace UnityEngine
         public static Vector3 mousePosition => Engine.PointerPosition;
         public static bool GetMouseButton(int button) => button == 0 && Engine.PointerDown;
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.PointerDown && !Engine.PointerWasDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && !Engine.PointerDown && Engine.PointerWasDown;
         public static bool GetKey(KeyCode key) => Engine.KeysDown.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => Engine.KeysDown.Contains(key) && !Engine.KeysWereDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !Engine.KeysDown.Contains(key) && Engine.KeysWereDown.Contains(key);
-        public static int touchCount => touches.Length;
         // On a device a finger is also mouse button 0; the touch list follows the same pointer.
         public static Touch[] touches
         {
@@ -65,15 +59,13 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, WP8Player = 20, MetroPlayerX64 = 19
+        WindowsEditor = 7, Android = 11, WP8Player = 20, MetroPlayerX64 = 19
     }
 
     public static class Application
     {
         public static RuntimePlatform platform => Engine.Platform;
         public static int loadedLevel => Engine.LoadedLevel;
-        public static string loadedLevelName => Engine.LoadedLevelName;
         public static void LoadLevel(string name) => Engine.RequestLoad(name);
         public static void LoadLevel(int index) => Engine.RequestLoad(Engine.SceneName(index));
         public static void Quit()
@@ -81,14 +73,11 @@ namespace UnityEngine
             Engine.Print("Application.Quit");
             Engine.QuitRequested = true;
         }
-        public static void OpenURL(string url) => Engine.Print("Open URL: " + url);
     }
 
     public static class Debug
     {
         public static void Log(object message) => Engine.Print(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
     }
 
     /// <summary>Kept in memory and, when the host names a file, written there on every change.</summary>
@@ -113,11 +102,8 @@ namespace UnityEngine
                 }
             }
         }
-        /// <summary>Host-facing: forget every key (a new install).</summary>
-        public static void DeleteAll() { values.Clear(); Save(); }
 
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) =>
             values.TryGetValue(key, out string s) && int.TryParse(s, out int i) ? i : defaultValue;
@@ -170,7 +156,6 @@ namespace UnityEngine
         }
 
         internal void Wait() => request.Wait();
-        public bool isDone => done;
         public string text => done ? body : "";
         public string error => done ? failure : null;
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);

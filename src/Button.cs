@@ -64,7 +64,7 @@ public class Button : MonoBehaviour
             DelayTime += Time.deltaTime;
 			if (DelayTime >= 0.3f)
 			{
-                // Scale holds the size saved at tap time, so the press shrink is undone before the
+                // Scale holds the size saved at the first tap, so the press shrink is undone before the
                 // handler runs.
                 if (!DontScale)
                     transform.localScale = Scale;
@@ -89,7 +89,9 @@ public class Button : MonoBehaviour
                 {
                     ButtonPressed = true;
                     GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound((int)SoundKeys.ButtonTap);
-                    Scale = transform.localScale;
+                    // A second tap within the delay keeps the size saved by the first, not the shrunk one.
+                    if (DelayTime <= 0f)
+                        Scale = transform.localScale;
                     if (!DontScale)
                     {
                         Vector3 NewScale = new Vector3(Scale.x * 0.9f, Scale.y * 0.9f, Scale.z);
@@ -129,7 +131,7 @@ public class Button : MonoBehaviour
 
         LanguageManager languageManager = LanguageManager.Instance;
         languageManager.OnChangeLanguage += new ChangeLanguageEventHandler(OnChangeLanguage);
-        SmartCultureInfo systemLanguage = languageManager.GetSupportedSystemLanguage();
+        SmartCultureInfo systemLanguage = languageManager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
         // Only Russian is kept; any other system language falls back to English.
         if(systemLanguage.languageCode != "ru")
             systemLanguage.languageCode = "en";

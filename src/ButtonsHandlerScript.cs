@@ -146,8 +146,8 @@ public class ButtonsHandlerScript : MonoBehaviour
         LeaderBoard = false;
 
         Facebook.Init("YOUR_FACEBOOK_APP_ID");
-        // Handlers are added on every Start; they are never removed here, so each loaded scene
-        // adds another subscriber.
+        // Handlers are added on every Start and removed in OnDestroy, so only the live scene's
+        // handler is subscribed.
         Facebook.onPostedEvent += new System.Action(FacebookCallback);
         Twitter.onPostedEvent += new System.Action(TwitterCallback);
         RateUs.onPostedEvent += new System.Action(RateUsCallback);
@@ -157,6 +157,13 @@ public class ButtonsHandlerScript : MonoBehaviour
             GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlayBackground();
         else
             GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().StopBackground();
+    }
+
+    void OnDestroy()
+    {
+        Facebook.onPostedEvent -= new System.Action(FacebookCallback);
+        Twitter.onPostedEvent -= new System.Action(TwitterCallback);
+        RateUs.onPostedEvent -= new System.Action(RateUsCallback);
     }
 
     /// <summary>

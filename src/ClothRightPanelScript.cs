@@ -157,7 +157,7 @@ public class ClothRightPanelScript : MonoBehaviour
             return;
         
         // Stops once the last item would pass LastPosition.
-        if(Containers[Containers.Length - 1].transform.position.y - delta >= LastPosition)
+        if(Containers[Containers.Length - 1].transform.position.y + delta >= LastPosition)
             return;
         
         ParentPosition.y = ParentPosition.y + delta;

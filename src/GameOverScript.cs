@@ -31,7 +31,7 @@ public class GameOverScript : MonoBehaviour
 /// </summary>
 public void  ChangeStrings( LanguageManager thislanguagemanager ){
 
-        SmartCultureInfo ci = thislanguagemanager.GetSupportedSystemLanguage();
+        SmartCultureInfo ci = thislanguagemanager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
 
        if (ci.languageCode!="ru")
        {

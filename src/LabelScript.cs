@@ -8,7 +8,7 @@ public class LabelScript : MonoBehaviour {
 		LanguageManager thisLanguageManager = LanguageManager.Instance;
 		thisLanguageManager.OnChangeLanguage += OnChangeLanguage;
 
-        SmartCultureInfo systemLanguage = thisLanguageManager.GetSupportedSystemLanguage();
+        SmartCultureInfo systemLanguage = thisLanguageManager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
 
         if (systemLanguage.languageCode != "ru")
         {

@@ -58,7 +58,7 @@ public class LeaderBoardScript : CommonSwipeDialogScript
         LanguageManager thisLanguageManager = LanguageManager.Instance;
         thisLanguageManager.OnChangeLanguage += OnChangeLanguage;
 
-        SmartCultureInfo systemLanguage = thisLanguageManager.GetSupportedSystemLanguage();
+        SmartCultureInfo systemLanguage = thisLanguageManager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
 
         if (systemLanguage.languageCode != "ru")
         {
@@ -88,7 +88,7 @@ public class LeaderBoardScript : CommonSwipeDialogScript
 
     public virtual void ChangeStrings(LanguageManager thislanguagemanager)
     {
-        SmartCultureInfo systemLanguage = thislanguagemanager.GetSupportedSystemLanguage();
+        SmartCultureInfo systemLanguage = thislanguagemanager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
 
         if (systemLanguage.languageCode != "ru")
         {

@@ -11,7 +11,7 @@ public class SubmitDialogScript : MonoBehaviour {
 	public int Score;
 	public void ChangeStrings(LanguageManager thislanguagemanager)
 	{
-		SmartCultureInfo language=thislanguagemanager.GetSupportedSystemLanguage();
+		SmartCultureInfo language=thislanguagemanager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
 		// Any language other than "ru" falls back to the English title.
 		if (language.languageCode!="ru")
 		{

@@ -41,7 +41,7 @@ public class SwipeScript : MonoBehaviour {
 		LanguageManager languageManager = LanguageManager.Instance;
 		languageManager.OnChangeLanguage+=OnChangeLanguage;
 		
-		SmartCultureInfo systemLanguage=languageManager.GetSupportedSystemLanguage();
+		SmartCultureInfo systemLanguage=languageManager.GetSupportedSystemLanguage() ?? new SmartCultureInfo();
 		
 		// Only "ru" and "en" are used; anything else is forced to English before switching.
 		if (systemLanguage.languageCode!="ru")

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
-using SmartLocalization;
 using UnityEngine;
 using Xunit;
 
@@ -38,10 +37,13 @@ public class LanguageTests : GameTest
         {
             Start("MainMenu");
             Assert.Equal(tapToStart, Text("TapToStartLabel"));
-            Assert.Equal(title, LanguageManager.Instance.GetTextValue("GameTitle"));
+            Assert.Equal(title, Text("GameTitle"));
             Host.Tap("TapToStart");
             Assert.True(Shown(shown));
             Assert.False(Shown(hidden));
+            Start("LeaderBoard");
+            Assert.True(Shown("Board" + shown));
+            Assert.False(Shown("Board" + hidden));
         });
     }
 

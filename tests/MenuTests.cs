@@ -33,7 +33,19 @@ public class MenuTests : GameTest
     public void SavedNameGoesStraightToTheMenu_BackReturnsAndQuits()
     {
         Start("MainMenu", () => PlayerPrefs.SetString("Name", "Alice"));
-        Host.Tap("Credits");
+        // A second tap within the button's delay: one callback, and the button gets its size back.
+        GameObject credits = Find("Credits");
+        Vector3 size = credits.transform.localScale;
+        Vector3 p = Camera.main.WorldToScreenPoint(credits.transform.TransformPoint(credits.GetComponent<BoxCollider2D>().center));
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.SetPointer(true, p);
+            Engine.Frame();
+            Engine.SetPointer(false, p);
+            Engine.Frame();
+        }
+        Host.Wait(0.4f);
+        Assert.Equal(size, credits.transform.localScale);
         Assert.True(Shown("CreditsText"));
         Host.Key("Escape");
         Assert.True(Shown("TapToStart"));

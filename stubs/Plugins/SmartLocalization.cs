@@ -43,7 +43,7 @@ namespace SmartLocalization
 
         /// <summary>
         /// The machine's language (LC_ALL, then LC_MESSAGES, then LANG; first two letters),
-        /// or English when the game has no language file for it. A new object each call.
+        /// or null when the game has no language file for it, as the plugin does. A new object each call.
         /// </summary>
         public SmartCultureInfo GetSupportedSystemLanguage()
         {
@@ -54,14 +54,10 @@ namespace SmartLocalization
                 if (!string.IsNullOrEmpty(locale))
                     break;
             }
-            string code = "en";
-            if (locale != null && locale.Length >= 2)
-            {
-                string system = locale.Substring(0, 2).ToLowerInvariant();
-                if (File.Exists(LanguageFile(system)))
-                    code = system;
-            }
-            return new SmartCultureInfo { languageCode = code };
+            if (locale == null || locale.Length < 2)
+                return null;
+            string code = locale.Substring(0, 2).ToLowerInvariant();
+            return File.Exists(LanguageFile(code)) ? new SmartCultureInfo { languageCode = code } : null;
         }
 
         /// <summary>

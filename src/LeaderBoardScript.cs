@@ -47,7 +47,7 @@ public class LeaderBoardScript : CommonSwipeDialogScript
 
         NumberOfAccounts = 50;
 
-        NumberOfAccounts = (int)Mathf.Ceil((float)NumberOfAccounts / (float)(BlockPositions.Length)) * BlockPositions.Length;
+        NumberOfAccounts = (int)Mathf.Ceil((float)NumberOfAccounts / BlockPositions.Length) * BlockPositions.Length;
 
         NumberOfPages = NumberOfAccounts / BlockPositions.Length;
 
@@ -246,7 +246,7 @@ public class LeaderBoardScript : CommonSwipeDialogScript
             {
                 count ++;
                 string[] parts = ScoreController.Parts[0].Split('\t');
-                Slot1Name.GetComponent<TextMesh>().text = parts[0].ToString() + ". " + PlayerPrefs.GetString("Name");
+                Slot1Name.GetComponent<TextMesh>().text = parts[0] + ". " + PlayerPrefs.GetString("Name");
                 Slot1Score.GetComponent<TextMesh>().text = parts[1];
                
             }

@@ -50,7 +50,7 @@ public class SwipeScript : MonoBehaviour {
 		languageManager.ChangeLanguage(systemLanguage.languageCode);
 		CurrentLevel=AntiCheat.GetInt("CurrentLevel",0);
 		
-		Provider=((GameObject)GameObject.FindGameObjectWithTag("AxeProvider")).GetComponent<AxeProvider>();
+		Provider=GameObject.FindGameObjectWithTag("AxeProvider").GetComponent<AxeProvider>();
 		// The starting selection is the axe already in use, so SetAxe below redisplays it.
 		CurrentItemIndex=AxeProvider.CurrentAxe;
 		
@@ -190,7 +190,7 @@ public class SwipeScript : MonoBehaviour {
 					SetAxe();
                     if (AxeProvider.NewAxe)
                     {
-                        ((GameObject)GameObject.FindGameObjectWithTag("SoundsController")).GetComponent<SoundsController>().PlaySound(22);
+                        GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound(22);
                     }
 				}
 			}

@@ -14,7 +14,7 @@ public class TutorialScript : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        Controller = ((GameObject)GameObject.FindGameObjectWithTag("GameController")).GetComponent<GameController>();
+        Controller = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
         Controller.SetMainUIEnabled(false);
         // First run shows the slides; otherwise the countdown and new game start at once and this
         // object removes itself.
@@ -27,7 +27,7 @@ public class TutorialScript : MonoBehaviour {
             Destroy(Current321Instance);
             Current321Instance = (GameObject)Instantiate(Instance321);
             Current321Instance.SetActive(true);
-            ((GameObject)GameObject.FindGameObjectWithTag("SoundsController")).GetComponent<SoundsController>().PlaySound(4);
+            GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound(4);
             Controller.PrepareForNewGame();
             Destroy(gameObject);
         }
@@ -53,7 +53,7 @@ public class TutorialScript : MonoBehaviour {
                     Destroy(Current321Instance);
                     Current321Instance = (GameObject)Instantiate(Instance321);
                     Current321Instance.SetActive(true);
-                    ((GameObject)GameObject.FindGameObjectWithTag("SoundsController")).GetComponent<SoundsController>().PlaySound(4);
+                    GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound(4);
                     Controller.PrepareForNewGame();
                     Destroy(gameObject);
                     PlayerPrefs.SetInt("Tutorial", 1);

@@ -41,7 +41,7 @@ public class ClothProvider : MonoBehaviour
         // Item 0 of every category is marked unlocked on every start, so each category always has
         // a wearable starter and the default choice of 0 is valid.
         for(int i = 0; i < AllItems.Count; i++)
-            PlayerPrefs.SetInt("Cloth_Unlocked_" + i.ToString() + "_" + 0.ToString(), 1);
+            PlayerPrefs.SetInt("Cloth_Unlocked_" + i.ToString() + "_0", 1);
     }
     
     public ArrayList UnlockedOnLevel()
@@ -146,7 +146,7 @@ public class ClothProvider : MonoBehaviour
     
     public Material GetCurrentJacket()
     {
-        return( GetCurrentMaterial(2                                ) );
+        return( GetCurrentMaterial(2) );
     }
     
     public Material GetCurrentPants()

@@ -303,7 +303,7 @@ public class GameController : MonoBehaviour
             case TutorialState.ShowHitMessage:
                 CurrentTutorialState = TutorialState.EnablePower;
                 AxeScript.Lock = false;
-                TutorialText.GetComponent<TextMesh>().text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tutorial4"); ;
+                TutorialText.GetComponent<TextMesh>().text = SmartLocalization.LanguageManager.Instance.GetTextValue("Tutorial4");
                 break;
             case TutorialState.EnablePower:
                 CurrentTutorialState = TutorialState.ShowHitMessage2;

@@ -255,7 +255,7 @@ public class LeaderBoardScript : CommonSwipeDialogScript
 
     public void Complete()
     {
-        FiledsBlock.transform.position = new Vector3(0, 2.660562f, 100 - 105);
+        FiledsBlock.transform.position = new Vector3(0, 2.660562f, -5);
         FiledsBlock.SetActive(true);
     }
 

@@ -27,7 +27,7 @@ public class TutorialScript : MonoBehaviour {
             Destroy(Current321Instance);
             Current321Instance = (GameObject)Instantiate(Instance321);
             Current321Instance.SetActive(true);
-            GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound(4);
+            GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound((int)SoundKeys.ThreeTwoOne);
             Controller.PrepareForNewGame();
             Destroy(gameObject);
         }
@@ -53,7 +53,7 @@ public class TutorialScript : MonoBehaviour {
                     Destroy(Current321Instance);
                     Current321Instance = (GameObject)Instantiate(Instance321);
                     Current321Instance.SetActive(true);
-                    GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound(4);
+                    GameObject.FindGameObjectWithTag("SoundsController").GetComponent<SoundsController>().PlaySound((int)SoundKeys.ThreeTwoOne);
                     Controller.PrepareForNewGame();
                     Destroy(gameObject);
                     PlayerPrefs.SetInt("Tutorial", 1);

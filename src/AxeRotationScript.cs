@@ -42,16 +42,10 @@ public class AxeRotationScript : MonoBehaviour {
 			
 				Vector3 diff = CurrentCamera.ScreenToWorldPoint(Input.mousePosition) - MousePosition;
 				
-				Vector3 tempVector;
-				
-				tempVector.x = Around.transform.position.x;
-				tempVector.y = Around.transform.position.y;
-				tempVector.z = Around.transform.position.z;
-				
 				// Pointer movement since the last frame turns the axe 70 degrees per world unit:
 				// vertical motion pitches it and horizontal motion yaws it around Around.
-				Script.CurrentAxe.transform.RotateAround(tempVector, Vector3.right, diff.y * 70);
-				Script.CurrentAxe.transform.RotateAround(tempVector, Vector3.down, diff.x * 70);
+				Script.CurrentAxe.transform.RotateAround(Around.transform.position, Vector3.right, diff.y * 70);
+				Script.CurrentAxe.transform.RotateAround(Around.transform.position, Vector3.down, diff.x * 70);
 			
 			}
 			

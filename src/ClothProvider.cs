@@ -78,9 +78,7 @@ public class ClothProvider : MonoBehaviour
     //Возвращает цену на текущий предмет
     public int GetCurrentPrice()
     {
-        GameObject[]    Current = ((GameObject[])AllItems[ChoosedCategory]);
-        
-        return(Current[ChoosedIndex].GetComponent<ClothItem>().Price);
+        return (((GameObject[])AllItems[ChoosedCategory])[ChoosedIndex].GetComponent<ClothItem>().Price);
     }
     
     //Проставляем, что текущий предмет разблокирован
@@ -101,13 +99,7 @@ public class ClothProvider : MonoBehaviour
     //Получаем текущий материал
     private Material GetMaterial(int Category, int index)
     {
-        Material    Return;
-        
-        GameObject[]    Current = ((GameObject[])AllItems[Category]);
-        
-        Return = Current[index].GetComponent<ClothItem>().ClothMaterial;
-        
-        return Return;
+        return (((GameObject[])AllItems[Category])[index].GetComponent<ClothItem>().ClothMaterial);
     }
     
     //Узнаем модель текущего предмета
@@ -197,20 +189,16 @@ public class ClothProvider : MonoBehaviour
     //Удостоверяемся, что предмет разблокирован. Выбираем его, если да
     public bool CheckChoosing()
     {
-        bool    Return;
-        
         // Only an unlocked item gets chosen; a locked one leaves the saved choice untouched and
         // returns false so the caller can offer a purchase.
         if(PlayerPrefs.GetInt("Cloth_Unlocked_" + ChoosedCategory.ToString() + "_" + ChoosedIndex.ToString(), 0) == 1)
         {
             ChooseCurrent();
             
-            Return = true;
+            return true;
         }
-        else
-            Return = false;
         
-        return Return;
+        return false;
     }
     
     //Возвращаем текущую анимку (ту что выбрал)

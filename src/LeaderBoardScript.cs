@@ -239,12 +239,9 @@ public class LeaderBoardScript : CommonSwipeDialogScript
         {
             Debug.Log("ResultReady");
             ScoreController.ResultReady = false;
-           
-            int count = 0;
 
             if (PlayerPrefs.GetInt("ID") != 0)
             {
-                count ++;
                 string[] parts = ScoreController.Parts[0].Split('\t');
                 Slot1Name.GetComponent<TextMesh>().text = parts[0] + ". " + PlayerPrefs.GetString("Name");
                 Slot1Score.GetComponent<TextMesh>().text = parts[1];

@@ -50,14 +50,14 @@ public class ClothProvider : MonoBehaviour
         
         ArrayList Res = new ArrayList();
         
-        foreach(GameObject[] Work in AllItems)
+        foreach(GameObject[] Category in AllItems)
         {
-            foreach(GameObject Work2 in Work)
+            foreach(GameObject Item in Category)
             {
                 // Exact equality, so this returns only items unlocked at exactly the current
                 // level, not everything up to it.
-                if(Work2.GetComponent<ClothItem>().UnlockLevel == CurrentLevel)
-                    Res.Add(Work2);
+                if(Item.GetComponent<ClothItem>().UnlockLevel == CurrentLevel)
+                    Res.Add(Item);
             }
         }
         
@@ -112,17 +112,17 @@ public class ClothProvider : MonoBehaviour
     private int GetCurrentModel(int Category)
     {
         // A category never chosen falls back to item 0, which Awake always unlocks.
-        int Work = PlayerPrefs.GetInt("Choosed_" + Category.ToString(), 0);
+        int Index = PlayerPrefs.GetInt("Choosed_" + Category.ToString(), 0);
         
-        return(GetModelIndex(Category, Work));
+        return(GetModelIndex(Category, Index));
     }
     
     //Узнаем материал из этой категории 
     private Material GetCurrentMaterial(int Category)
     {
-        int Work = PlayerPrefs.GetInt("Choosed_" + Category.ToString(), 0);
+        int Index = PlayerPrefs.GetInt("Choosed_" + Category.ToString(), 0);
         
-        return( GetMaterial(Category, Work) );
+        return( GetMaterial(Category, Index) );
     }
     
     //Ниже идут геттеры для всех категорий

@@ -57,9 +57,9 @@ public class ClothRightPanelScript : MonoBehaviour
 		{
 			PressedContainer = null;
 			
-            foreach(Collider2D Work in Points)
+            foreach(Collider2D Hit in Points)
             {
-                if(collider2D == Work)
+                if(collider2D == Hit)
                 {
                     Tap = true;
                     AbsOffset = 0;
@@ -93,17 +93,17 @@ public class ClothRightPanelScript : MonoBehaviour
             {
                 for(int i = 0; i < Containers.Length; i++)
                 {   
-                    foreach(Collider2D Work in Points)
+                    foreach(Collider2D Hit in Points)
                     {
-                        if(Containers[i].collider2D == Work)
+                        if(Containers[i].collider2D == Hit)
                         {
                             PressedContainer = Containers[i];
                             
                             Provider.ChoosedIndex = i;
                             
                             // All indicators are cleared first so only the tapped item shows one.
-                            foreach(GameObject Work1 in Containers)
-                                Work1.GetComponent<ClothItemButton>().Indicator.SetActive(false);
+                            foreach(GameObject Container in Containers)
+                                Container.GetComponent<ClothItemButton>().Indicator.SetActive(false);
                             
                             Containers[i].GetComponent<ClothItemButton>().Indicator.SetActive(true);
                             
@@ -116,10 +116,10 @@ public class ClothRightPanelScript : MonoBehaviour
 
                                 // Every item is reset to the put-on label before the chosen one
                                 // gets the wearing label.
-                                foreach(GameObject Work1 in Containers)
+                                foreach(GameObject Container in Containers)
                                 {
-                                    Work1.GetComponent<ClothItemButton>().Label.GetComponent<TextMesh>().text = LanguageManager.Instance.GetTextValue(PutOnKey);
-                                    Work1.GetComponent<ClothItemButton>().PutOnButton.SetActive(true);
+                                    Container.GetComponent<ClothItemButton>().Label.GetComponent<TextMesh>().text = LanguageManager.Instance.GetTextValue(PutOnKey);
+                                    Container.GetComponent<ClothItemButton>().PutOnButton.SetActive(true);
                                 }
                                 
                                 Containers[i].GetComponent<ClothItemButton>().Label.GetComponent<TextMesh>().text = LanguageManager.Instance.GetTextValue(WearingKey);
@@ -182,7 +182,7 @@ public class ClothRightPanelScript : MonoBehaviour
     //Инициализируем панель, в зависимости от категории
     public void Init(int Category)
     {
-        GameObject[] Work = Provider.GetItemsArray(Category);
+        GameObject[] Items = Provider.GetItemsArray(Category);
         
         // Sets the provider's category before any tap can call CheckChoosing or UnlockCurrent for
         // this list.
@@ -193,20 +193,20 @@ public class ClothRightPanelScript : MonoBehaviour
         {
             // Containers from the previous category are destroyed, so calling Init again rebuilds
             // the list instead of stacking it.
-            foreach(GameObject Hmm in Containers)
-                Destroy(Hmm);
+            foreach(GameObject Container in Containers)
+                Destroy(Container);
         }
         
         //Заново инициализируем массив контейнеров
-        Containers = new GameObject[Work.Length];
+        Containers = new GameObject[Items.Length];
         
         //Инициализируем элементы каждого контейнера
-        for(int i = 0; i < Work.Length; i++)
+        for(int i = 0; i < Items.Length; i++)
         {
             Containers[i] = (GameObject) Instantiate(ButtonPrototype);
             
             // The price is shown with a leading "q" prefix; the button starts disabled.
-            Containers[i].GetComponent<ClothItemButton>().BuyButton.GetComponent<Button>().ChangeText(string.Empty, "q" + Work[i].GetComponent<ClothItem>().Price.ToString(), true);
+            Containers[i].GetComponent<ClothItemButton>().BuyButton.GetComponent<Button>().ChangeText(string.Empty, "q" + Items[i].GetComponent<ClothItem>().Price.ToString(), true);
             Containers[i].GetComponent<ClothItemButton>().BuyButton.GetComponent<Button>().CurrentCamera = CurrentCamera;
             Containers[i].GetComponent<ClothItemButton>().BuyButton.GetComponent<Button>().enabled = false;
             
@@ -233,11 +233,11 @@ public class ClothRightPanelScript : MonoBehaviour
             {
                 // A locked item above the current level shows "level + locked text" and no buy
                 // button; at or below the level it can be bought.
-                if(Work[i].GetComponent<ClothItem>().UnlockLevel > CurrentLevel)
+                if(Items[i].GetComponent<ClothItem>().UnlockLevel > CurrentLevel)
                 {
                     Containers[i].GetComponent<ClothItemButton>().LockLabel.SetActive(true);
                     
-                    Containers[i].GetComponent<ClothItemButton>().LockLabel.GetComponent<TextMesh>().text = Work[i].GetComponent<ClothItem>().UnlockLevel.ToString() + " " + LanguageManager.Instance.GetTextValue("LockedKey");
+                    Containers[i].GetComponent<ClothItemButton>().LockLabel.GetComponent<TextMesh>().text = Items[i].GetComponent<ClothItem>().UnlockLevel.ToString() + " " + LanguageManager.Instance.GetTextValue("LockedKey");
                     
                     Containers[i].GetComponent<ClothItemButton>().BuyButton.SetActive(false);
                 }
@@ -249,11 +249,11 @@ public class ClothRightPanelScript : MonoBehaviour
             
             Containers[i].GetComponent<ClothItemButton>().Indicator.SetActive(false);
             
-            GameObject  WorkImage = (GameObject) Instantiate(Work[i].GetComponent<ClothItem>().Image);
+            GameObject  ItemImage = (GameObject) Instantiate(Items[i].GetComponent<ClothItem>().Image);
             
-            WorkImage.transform.position = Containers[i].GetComponent<ClothItemButton>().Container.transform.position;
-            WorkImage.transform.parent = Containers[i].GetComponent<ClothItemButton>().Container.transform;
-            WorkImage.layer = Containers[i].layer;
+            ItemImage.transform.position = Containers[i].GetComponent<ClothItemButton>().Container.transform.position;
+            ItemImage.transform.parent = Containers[i].GetComponent<ClothItemButton>().Container.transform;
+            ItemImage.layer = Containers[i].layer;
             Containers[i].transform.position = ParentForMove.transform.position;
             Containers[i].transform.localScale = transform.localScale;
             Containers[i].transform.parent = ParentForMove.transform;
@@ -265,15 +265,15 @@ public class ClothRightPanelScript : MonoBehaviour
         // position.
         ParentPosition = ParentForMove.transform.position;
         
-        Vector3 DeltaWork = new Vector3(0, FirstPosition, 0);
+        Vector3 ItemPosition = new Vector3(0, FirstPosition, 0);
         
-        foreach(GameObject Work1 in Containers)
+        foreach(GameObject Container in Containers)
         {
             // Items stack downward from FirstPosition; for example, with FirstPosition 2 and
             // DeltaPosition 1.5 they sit at y 2, 0.5, -1.
-            Work1.transform.localPosition = DeltaWork;
+            Container.transform.localPosition = ItemPosition;
 
-            DeltaWork.y -= DeltaPosition;
+            ItemPosition.y -= DeltaPosition;
         }
         
         // The saved choice must be a valid index in this category, or this throws.

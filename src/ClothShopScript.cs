@@ -43,29 +43,29 @@ public class ClothShopScript : MonoBehaviour
             Containers[i].transform.localScale = transform.localScale;
             Containers[i].transform.parent = ParentForMove.transform;
         
-            GameObject  DividerWork = (GameObject) Instantiate(Divider);
-            DividerWork.transform.parent = Containers[i].transform;
-            DividerWork.transform.localScale = Containers[i].transform.localScale;
+            GameObject  DividerInstance = (GameObject) Instantiate(Divider);
+            DividerInstance.transform.parent = Containers[i].transform;
+            DividerInstance.transform.localScale = Containers[i].transform.localScale;
             
-            Vector3 Work = Containers[i].transform.position;
-            Work.z--;
+            Vector3 DividerPosition = Containers[i].transform.position;
+            DividerPosition.z--;
             // The divider sits half a spacing to the right of its icon, pulled in by 0.2, and one
             // unit nearer the camera in z.
-            Work.x += DeltaPosition / 2 - 0.2f;
-            DividerWork.transform.position = Work;
-            DividerWork.layer = Containers[i].layer;
+            DividerPosition.x += DeltaPosition / 2 - 0.2f;
+            DividerInstance.transform.position = DividerPosition;
+            DividerInstance.layer = Containers[i].layer;
         }
         
         ParentPosition = ParentForMove.transform.position;
         
-        Vector3 DeltaWork = new Vector3(FirstPosition, 0, 0);
+        Vector3 IconPosition = new Vector3(FirstPosition, 0, 0);
         
-        foreach(GameObject Work in Containers)
+        foreach(GameObject Container in Containers)
         {
-            Work.transform.localPosition = DeltaWork;
+            Container.transform.localPosition = IconPosition;
 
             // Icons run right from FirstPosition, one DeltaPosition apart.
-            DeltaWork.x += DeltaPosition;
+            IconPosition.x += DeltaPosition;
         }   
         
         // Loads category 0 into the right panel on start.
@@ -87,9 +87,9 @@ public class ClothShopScript : MonoBehaviour
 			Collider2D[] Points = Physics2D.OverlapPointAll(MouseCoords);
 			
 			//Чтобы понять можно ли двигать панель
-			foreach(Collider2D Work in Points)
+			foreach(Collider2D Hit in Points)
 			{
-				if(collider2D == Work)
+				if(collider2D == Hit)
 				{
 						Tap = true;
 						AbsOffset = 0;
@@ -98,13 +98,13 @@ public class ClothShopScript : MonoBehaviour
 			}
 			
 			//Чтобы понять есть ли нажатый контейнер
-            foreach(GameObject  Work in Containers)
+            foreach(GameObject  Container in Containers)
             {
-                foreach(Collider2D Work1 in Points)
+                foreach(Collider2D Hit in Points)
                 {
-                    if(Work.collider2D == Work1)
+                    if(Container.collider2D == Hit)
                     {
-                        PressedContainer = Work;
+                        PressedContainer = Container;
                         break;
                     }
                 }

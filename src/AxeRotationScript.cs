@@ -4,7 +4,7 @@ public class AxeRotationScript : MonoBehaviour {
 	
 	public Camera CurrentCamera;
 	private Vector3 MousePosition;
-	private SwipeScript Script;
+	private SwipeScript Swipe;
 	private Quaternion CurrentRotation;
 	public GameObject Around;
 	private bool Tap;
@@ -12,7 +12,7 @@ public class AxeRotationScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		Script = GameObject.FindGameObjectWithTag("LowerPanel").GetComponent<SwipeScript>();
+		Swipe = GameObject.FindGameObjectWithTag("LowerPanel").GetComponent<SwipeScript>();
 	
 	}
 	
@@ -37,15 +37,15 @@ public class AxeRotationScript : MonoBehaviour {
 		
 		if (Input.GetMouseButton(0) && Tap) {
 			
-			if(Script.CurrentAxe != null)
+			if(Swipe.CurrentAxe != null)
 			{
 			
 				Vector3 diff = CurrentCamera.ScreenToWorldPoint(Input.mousePosition) - MousePosition;
 				
 				// Pointer movement since the last frame turns the axe 70 degrees per world unit:
 				// vertical motion pitches it and horizontal motion yaws it around Around.
-				Script.CurrentAxe.transform.RotateAround(Around.transform.position, Vector3.right, diff.y * 70);
-				Script.CurrentAxe.transform.RotateAround(Around.transform.position, Vector3.down, diff.x * 70);
+				Swipe.CurrentAxe.transform.RotateAround(Around.transform.position, Vector3.right, diff.y * 70);
+				Swipe.CurrentAxe.transform.RotateAround(Around.transform.position, Vector3.down, diff.x * 70);
 			
 			}
 			

@@ -62,7 +62,7 @@ public class AxeScript : MonoBehaviour {
 		Radius =  DeltaVertPlus.sqrMagnitude;
 		
 		// Hit acts on the last axe to run Start and does nothing before any has.
-		This = gameObject;
+		ActiveAxe = gameObject;
 	}
 	float time;
 	// Update is called once per frame
@@ -158,12 +158,12 @@ public class AxeScript : MonoBehaviour {
 	}
 	
 	
-	private static GameObject This = null;
+	private static GameObject ActiveAxe = null;
 	
 	public static void Hit()
 	{
 		
-		if(This == null)
+		if(ActiveAxe == null)
 			return;
 		
 		if(Timer > 0) return;
@@ -180,10 +180,10 @@ public class AxeScript : MonoBehaviour {
 		// 70.
 		if(PowerScript.CurrentPower >= 100 - GameController.CurrentPower)
 		{
-			This.GetComponent<Animator>().Play("Hit");
+			ActiveAxe.GetComponent<Animator>().Play("Hit");
 			Fail = false;
 		} else {
-			This.GetComponent<Animator>().Play("Fail");
+			ActiveAxe.GetComponent<Animator>().Play("Fail");
 			Fail = true;
 			GameController.BonusCounter = 0;
 			GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().SetBonus(string.Empty);

@@ -6,7 +6,7 @@ public class Destroing : MonoBehaviour
     public GameObject ScoreMessage;
     private GameObject Result1;
     private GameObject Result2;
-    private bool Col;
+    private bool HitScored;
     private bool Destroying;
     private int ScoreForHit;
 
@@ -45,7 +45,7 @@ public class Destroing : MonoBehaviour
         Result2.AddComponent<Rigidbody>();
         Result2.SetActive(false);
         Result2.transform.parent = Result2.transform;
-        Col = false;
+        HitScored = false;
         Destroying = false;
     }
    
@@ -74,9 +74,9 @@ public class Destroing : MonoBehaviour
     void OnCollisionEnter(Collision col)
     {
         Debug.Log("Collision");
-        // Col latches after the first scored hit, so later collisions with the same log add
+        // HitScored latches after the first scored hit, so later collisions with the same log add
         // nothing until PrepareParts clears it.
-        if (Col)
+        if (HitScored)
             return;
         if (AxeScript.Fail)
         {
@@ -151,7 +151,7 @@ public class Destroing : MonoBehaviour
             tutorialScore.GetComponent<TextMesh>().text = ScoreForHit.ToString();
             GameController.CurrentSessionScore += ScoreForHit;
             GameController.CurrentSessionMoney += (int)(ScoreForHit * GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().MoneyKoefficient);
-            Col = true;
+            HitScored = true;
            
             GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().IncreaseState();
             return;
@@ -246,6 +246,6 @@ public class Destroing : MonoBehaviour
         GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().SetBonus(Bonus);
         GameController.CurrentSessionScore += ScoreForHit;
         GameController.CurrentSessionMoney += (int)(ScoreForHit * GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().MoneyKoefficient);
-        Col = true;
+        HitScored = true;
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 public class GameController : MonoBehaviour
 {
     public GameObject Axe;
-    private GameObject FulltAxe;
+    private GameObject FullAxe;
     public GameObject Light;
     public GameObject WoodPrototype;
     public GameObject IdleWood;
@@ -100,17 +100,17 @@ public class GameController : MonoBehaviour
     }
     public void PrepareForNewGame()
     {
-        if (FulltAxe!=null)
+        if (FullAxe!=null)
         {
-            Destroy(FulltAxe);
+            Destroy(FullAxe);
         }
         if (Axe != null)
         {
             Destroy(Axe);
         }
         // The axe is spawned far off-screen and shown later through SetMainUIEnabled.
-        FulltAxe = (GameObject)Instantiate(GameObject.FindGameObjectWithTag("AxeProvider").GetComponent<AxeProvider>().Axes[AxeProvider.CurrentAxe], new Vector3(100, 100, 100), transform.rotation);
-        Axe = FulltAxe.GetComponent<MainAxeScript>().Model;
+        FullAxe = (GameObject)Instantiate(GameObject.FindGameObjectWithTag("AxeProvider").GetComponent<AxeProvider>().Axes[AxeProvider.CurrentAxe], new Vector3(100, 100, 100), transform.rotation);
+        Axe = FullAxe.GetComponent<MainAxeScript>().Model;
         PowerParameters.GetComponent<PowerScript>().Refresh();
         Stick.SetActive(false);
         Axe.GetComponent<Animator>().StopPlayback();

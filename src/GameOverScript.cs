@@ -15,9 +15,9 @@ public class GameOverScript : MonoBehaviour
     private float DeltaScore;
     private float Money;
     private float DeltaMoney;
-    private int Timer;
+    private int Step;
     private float timer;
-    private int MaxTimer=20;
+    private int MaxSteps=20;
     public string[] ResultTexts;
     public GameObject TitleEn;
     public GameObject TitleRu;
@@ -49,13 +49,13 @@ public void  ChangeStrings( LanguageManager thislanguagemanager ){
     void Update()
     {
         timer += Time.deltaTime;
-        // Counting runs in 0.05 s steps, MaxTimer of them.
+        // Counting runs in 0.05 s steps, MaxSteps of them.
         if (timer >= 0.05f)
         {
             timer = 0;
-            if (Timer < MaxTimer)
+            if (Step < MaxSteps)
             {
-                Timer++;
+                Step++;
                 Money += DeltaMoney;
                 Score += DeltaScore;
                 if (MoneyLabel!=null)
@@ -131,11 +131,11 @@ public void  ChangeStrings( LanguageManager thislanguagemanager ){
     public void SetCounts(int Money, int Score)
     {
         this.Score = 0;
-        // Totals count up from 0 in MaxTimer steps. Example: a score of 400 adds 20 per step.
-        this.DeltaScore = (float)Score / MaxTimer;
+        // Totals count up from 0 in MaxSteps steps. Example: a score of 400 adds 20 per step.
+        this.DeltaScore = (float)Score / MaxSteps;
         this.Money = 0;
-        this.DeltaMoney = (float)Money /MaxTimer;
-        Timer = 0;
+        this.DeltaMoney = (float)Money /MaxSteps;
+        Step = 0;
         Vector3 v = ShareButton.transform.position;
         v.x = ScoreLabel.GetComponent<TextMesh>().renderer.bounds.extents.x+ShareButton.renderer.bounds.extents.x * 1.5f;
         ShareButton.transform.position = v;

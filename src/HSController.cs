@@ -52,10 +52,10 @@ public class HSController : MonoBehaviour
 		}
 	}
 
-    public IEnumerator GetCurrentScores(int ID1)
+    public IEnumerator GetCurrentScores(int ID)
     {
         string get_url = currentscoreURL + 
-                          "firstid=" + ID1;
+                          "firstid=" + ID;
 
         Debug.Log(get_url);
         WWW hs_get = new WWW(get_url);

@@ -90,22 +90,22 @@ public class Stuff
 		}
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			int t=0;
+			int activeTouches=0;
 			// With several fingers down, the position of the last active touch wins.
 			foreach (Touch touch in Input.touches)
 			{
 				if ((touch.phase!=TouchPhase.Ended)&&(touch.phase!=TouchPhase.Canceled))
 				{
-					t++;
+					activeTouches++;
 					
 					TouchPosition = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x,touch.position.y, 0));
 				}
 			}
-			if ((t==0)&&(ResetOnObject))
+			if ((activeTouches==0)&&(ResetOnObject))
 				OnObject=false;
 			if (!TapBegin)
 			{
-				if (t!=0)
+				if (activeTouches!=0)
 				{
 					TapBegin=true;
 					TapEnd=false;
@@ -114,7 +114,7 @@ public class Stuff
 			}
 			else
 			{
-				if (t==0)
+				if (activeTouches==0)
 				{
 					TapBegin=false;
 					TapEnd=true;

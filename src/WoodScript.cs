@@ -16,9 +16,9 @@ public class WoodScript : MonoBehaviour {
 		else
 			GameObject.FindGameObjectWithTag("WoodMaterialProvider").GetComponent<WoodmaterialProvider>().SetRandomMaterial();
 
-		// Also the gold pick; all parts share one material.
-		Material randomMaterial = GameObject.FindGameObjectWithTag("WoodMaterialProvider").GetComponent<WoodmaterialProvider>().CurrentMaterial;
+		// All parts share one material.
+		Material material = GameObject.FindGameObjectWithTag("WoodMaterialProvider").GetComponent<WoodmaterialProvider>().CurrentMaterial;
 		foreach ( GameObject go in WoodParts )
-			go.renderer.material = randomMaterial;
+			go.renderer.material = material;
 	}
 }
